@@ -1,0 +1,42 @@
+using UnityEngine;
+using System;
+
+
+public class DueDateBarControl : PositionControl {
+
+
+
+	private DateTime dueDate;
+
+	public void SetDueDate(DateTime date){
+		dueDate = date;
+		UpdateDescription ();
+	}
+
+	public DateTime GetDueDate()
+	{
+		return dueDate;
+	}
+	
+	private void UpdateDescription()
+	{
+		string descriptonString = dueDate.GetShortDateForLocale ();
+		
+		transform.Find ("description/todayDescription").transform.renderer.enabled = false;
+		// The today marker is hidden by default and shown only for today's date.
+		transform.Find ("description/todayDescription").transform.renderer.sortingOrder = 4;
+		
+		// MinValue marks an overdue task. Dates within a year of MaxValue mean no due date.
+		if (dueDate == DateTime.MinValue) {
+			descriptonString = "Overdue!";
+		} else if (dueDate >= DateTime.MaxValue.AddYears(-1)) {
+			descriptonString = "Due Some Day...";
+		}else if (DateTime.Compare (dueDate, System.DateTime.Today) == 0) {
+			transform.Find ("description/todayDescription").transform.renderer.enabled = true;
+		}
+
+
+		transform.Find("description/dueDateDescription").GetComponent<DescriptionControl>().UpdateDescription(descriptonString);
+	}
+
+}

@@ -1,0 +1,23 @@
+using UnityEngine;
+
+public class LevelUpAnimation : MonoBehaviour {
+	
+	public bool LootFoundPending { get; set; }
+
+	private void OnTouchUp()
+	{
+		transform.gameObject.transform.parent.GetComponent<Animator> ().SetBool ("Move", false);
+		gameObject.SetActive (false);
+		// A pending loot animation is shown before leaving, otherwise the game goes to
+		// ProfileScene.
+		if (LootFoundPending) {
+			GameObject lootFoundAnimationObject = GameObject.Find ("Animations/LootFound");
+			AudioControl.PlayLootFoundAudio ();
+			lootFoundAnimationObject.SetActive (true);
+			lootFoundAnimationObject.GetComponent<Animator> ().SetBool ("Move", true);
+			LootFoundPending = false;
+		} else if (Application.loadedLevelName != "ProfileScene") {
+			Application.LoadLevel("ProfileScene");
+		}
+	}
+}

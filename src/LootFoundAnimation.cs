@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class LootFoundAnimation : MonoBehaviour {
+
+	private void OnTouchUp()
+	{
+		transform.gameObject.transform.parent.GetComponent<Animator> ().SetBool ("Move", false);
+		// Skips reloading when already in Progress.
+		if (Application.loadedLevelName != "Progress") {
+			Application.LoadLevel("Progress");
+		}
+	}
+}
