@@ -83,7 +83,7 @@ public class AppStartControl : MonoBehaviour
         t.SetLocalTime (now.Hour, now.Minute);
         // A recurrence mode and repeat flag of 0 mark the task as one-off. The frequency values of
         // 1 are kept as defaults in case repetition is turned on later.
-        t.RecurranceMode = 0;
+        t.RecurranceRule = 0;
         t.Repeated = 0;
         t.RepeatFreq = 1;
         t.RepeatFreqAux = 1;
@@ -130,9 +130,7 @@ public class AppStartControl : MonoBehaviour
             LootsRepository.NewLoots (25,"loot025",0,0,128,128,"Ill Fitting Tunic of Ye High Street Shoppe","A nicely enough crafted garment that provides a modest intersection between potato sack and the Emperor's clothes.",24,"FFFFFF",3);
             LootsRepository.NewLoots (26,"loot026",0,0,128,128,"Popular Tunic of Ye Designer Shoppe","A piece of clothing that incorporates the latest trends with a nod to classic inspirations of the past.",25,"FFFFFF",14);
             LootsRepository.NewLoots (27,"loot027",0,0,128,128,"Exquisite Tunic of Ye Vintage Shoppe","A tunic tailored to perfection of all who wear it, and weaved from the finest silks in the land.",26,"FFFFFF",18);
-            // Entries are stored exactly as written. Names and descriptions are passed through
-            // unchanged, including their spacing.
-            LootsRepository.NewLoots (28,"loot028",0,0,128,128,"Spurs oSpurs of the Badgerf the Badger","When attatched to the wearer's boots these noble spurs will allow you to ride your horse with the grace of a punch-drunk Irish boxer.",27,"FFFFFF",7);
+            LootsRepository.NewLoots (28,"loot028",0,0,128,128,"Spurs of the Badger","When attatched to the wearer's boots these noble spurs will allow you to ride your horse with the grace of a punch-drunk Irish boxer.",27,"FFFFFF",7);
             LootsRepository.NewLoots (29,"loot029",0,0,128,128,"Spurs of the Goat","When attatched to the wearer's boots these impressive spurs will bolster your steed's movement from 4 directions to 8. Truly next-gen.",28,"FFFFFF",13);
             LootsRepository.NewLoots (30,"loot030",0,0,128,128,"Spurs of the Stallion","When attatched to the wearer's boots, these epic spurs will allow you and your ride to negotiate any terrain in any style whether it be canter, gallop or speed-of-light teleportation.",29,"FFFFFF",16);
             LootsRepository.NewLoots (31,"loot031",0,0,128,128,"Ancient Faded Map","A fairly reliable map that will definitely get you from A to B, although you might have unexpected trips via C, D and (in extreme cases) E.",30,"FFFFFF",2);
@@ -161,7 +159,7 @@ public class AppStartControl : MonoBehaviour
             LootsRepository.NewLoots (54,"loot054",0,0,128,128,"Pet Flea","A faithful companion which in what it lacks as a noble steed more than makes up for when one is accused of having headlice.",53,"FFFFFF",1);
             LootsRepository.NewLoots (55,"loot055",0,0,128,128,"Pet Spider","Dog? 4 legs. Griffin? 4 legs. Pegasus? 4 legs? (I'm not sure either.) Spider! 8 LEGS! Just be careful at bathtime, ok?",54,"FFFFFF",2);
             LootsRepository.NewLoots (56,"loot056",0,0,128,128,"Bullet of Silver Foil","Although dangerous when augmented with a blast of microwaves, this bullet lacks a bit of oomph for when squaring off against a more armoured foe.",55,"FFFFFF",6);
-            LootsRepository.NewLoots (57,"loot057",0,0,128,128,"Bullet of Silver Plate","Despite its broad surface area this silver platter can reach impressive speeds, and - when supporting a number of posh entrﾃｩes - will cause serious damage.",56,"FFFFFF",9);
+            LootsRepository.NewLoots (57,"loot057",0,0,128,128,"Bullet of Silver Plate","Despite its broad surface area this silver platter can reach impressive speeds, and - when supporting a number of posh entrées - will cause serious damage.",56,"FFFFFF",9);
             LootsRepository.NewLoots (58,"loot058",0,0,128,128,"Solid Silver Bullet","This fine item of ammunition would stop any lycan attack, as they are silver through and through. Unfortunately this makes them too heavy to shoot and must be flung at the enemy with a flailing limb.",57,"FFFFFF",14);
             LootsRepository.NewLoots (59,"loot059",0,0,128,128,"Cracked Crystal Skull","Although clearly well worn, this skull's holes can be interpreted by the optimist as built for ventilation and speed.",58,"FFFFFF",10);
             LootsRepository.NewLoots (60,"loot060",0,0,128,128,"Tarnished Crystal Skull","Ok, so it is a little bit worse for wear, but this skull still glistens like the decapitated sweaty head of its previous owner.",59,"FFFFFF",15);

@@ -31,8 +31,8 @@ public class LootsAcquiredRepository : MonoBehaviour {
 		lootToAcquire.Quest_ID = task.Quest_Id;
 		lootToAcquire.QuestDesc = qDescription;
 		lootToAcquire.Epicness = epicness;
-		// Stores today's date as a UTC file time.
-		lootToAcquire.Date = System.DateTime.Today.ToFileTimeUtc();
+		// Stores today's date as Unix seconds, as LootAcquired.GetDateAsDateTime reads it.
+		lootToAcquire.Date = new System.DateTimeOffset(System.DateTime.Today).ToUnixTimeSeconds();
 		database.updateAcquiredLoot (lootToAcquire);
 	}
 

@@ -33,7 +33,7 @@ public class QuestDatabase : SQLiteConnection
 
     public Task GetQuest(int Quest_Id)
     {
-        var task = Table<Task>().OrderBy(s => s.Quest_Id).Where(task2 => { return task2.Quest_Id == Quest_Id; });
+        var task = Table<Task>().OrderBy(s => s.Quest_Id).Where(task2 => task2.Quest_Id == Quest_Id);
         return task.Any() ? task.First() : null;
     }
 

@@ -9,11 +9,11 @@ public class RepeatSelector : MonoBehaviour {
 
 	private string TaskRecurrenceToString() {
 		Task t = EditTaskControl.CurrentTask;
-		if (t.RecurranceRule == (int)Rule.Day) {
+		if (t.RecurranceRule == (int)Recurrance.GIVEN_PERIOD) {
 			// For example RepeatFreq 2 with a Week period reads "Every 2 weeks". The name comes
 			// from the enum in lowercase.
 			return "Every " + t.RepeatFreq + " " + ((Period)t.RepeatFreqAux).ToString ().ToLower () + (t.RepeatFreq <= 1 ? string.Empty : "s");
-		} else if (t.RecurranceRule == (int)Rule.Week) {
+		} else if (t.RecurranceRule == (int)Recurrance.DAYS_OF_WEEK) {
 			string week = string.Empty;
 			Weekdays repeatFreqAux = new Weekdays (t.RepeatFreqAux);
 			foreach (var day in Enum.GetValues(typeof(Days))) {
@@ -24,9 +24,9 @@ public class RepeatSelector : MonoBehaviour {
 				}
 			}
 			return week + string.Format(" every {0}week{1}", t.RepeatFreq <= 1 ? string.Empty : t.RepeatFreq.ToString(), t.RepeatFreq <= 1 ? string.Empty : "s");
-		} else if (t.RecurranceRule == (int)Rule.Month) {
+		} else if (t.RecurranceRule == (int)Recurrance.DAYS_OF_MONTH) {
 			return string.Format("Some days every {0} month{1}", t.RepeatFreq <= 1 ? string.Empty : t.RepeatFreq.ToString(), t.RepeatFreq <= 1 ? string.Empty : "s");
-		} else if (t.RecurranceRule == (int)Rule.Year) {
+		} else if (t.RecurranceRule == (int)Recurrance.DAYS_EACH_MONTH) {
 			// Under this rule, RepeatFreq holds a weekday and RepeatFreqAux holds a week of month.
 			DayOfWeek weekday = (DayOfWeek)t.RepeatFreq;
 			WeekOfMonth weekOfMonth = (WeekOfMonth)t.RepeatFreqAux;
