@@ -132,6 +132,8 @@ static class Support
     public static Task NewTask(string description, DateTime due, float epicness = 100, int complete = 0)
     {
         var task = AppStartControl.newTask(due, description, (int)epicness);
+        task.SetLocalTime(due.Hour, due.Minute);
+        task.SetUTCDateAndTime();
         task.Complete = complete;
         return TaskRepository.Insert(task);
     }
