@@ -151,4 +151,27 @@ static class Support
     }
 
     public static bool Logged(string line) { return Host.Log.Contains(line); }
+
+    /// <summary>A list row prefab: the row, its description, its rosette and its delete control.</summary>
+    public static void RowPrefab(string name, Type control, Type rosette)
+    {
+        var row = Prefab(name);
+        row.Add<Animator>();
+        row.AddComponent(control);
+        row.Add<BoxCollider>().size = new Vector3(10, 1.5f, 1);
+        Obj("taskDescription", row, typeof(TextMesh), typeof(MeshRenderer), typeof(DescriptionControl));
+        var button = Obj("epicnessButton", row, rosette, typeof(BoxCollider));
+        button.transform.localPosition = new Vector3(-4, 0, -1);
+        Rosettes(button);
+        Obj("deleteButton", row, typeof(DeleteControl), typeof(BoxCollider)).transform.localPosition = new Vector3(4, 0, -1);
+    }
+
+    public static void BarPrefab(string name, Type control)
+    {
+        var bar = Prefab(name);
+        bar.AddComponent(control);
+        var description = Obj("description", bar);
+        Obj("todayDescription", description, typeof(SpriteRenderer));
+        Obj("dueDateDescription", description, typeof(TextMesh), typeof(MeshRenderer), typeof(DescriptionControl));
+    }
 }
