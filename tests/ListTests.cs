@@ -206,8 +206,11 @@ public class ListTests
         NewTask("two", day.AddHours(1), 75, complete: 1);
         NewTask("three", day.AddDays(2), complete: 1);
         NewTask("todo", day);
+        var someday = AppStartControl.newTask(DateTime.MaxValue, "someday", 100);
+        someday.Complete = 1;
+        TaskRepository.Insert(someday);
         var list = CompletedScene();
-        Assert.Equal(new[] { "bar Due: " + day.AddDays(2).GetShortDateForLocale(), "three", "bar Due: " + day.GetShortDateForLocale(), "one", "two" }, Listed(list));
+        Assert.Equal(new[] { "bar Due Some Day...", "someday", "bar Due: " + day.AddDays(2).GetShortDateForLocale(), "three", "bar Due: " + day.GetShortDateForLocale(), "one", "two" }, Listed(list));
         Assert.Equal(new[] { "epicness_200" }, Row(list, "one").transform.Find("epicnessButton").GetComponentsInChildren<SpriteRenderer>().Where(r => r.enabled).Select(r => r.name));
         Assert.True(Row(list, "two").transform.Find("epicnessButton/epicness_100").renderer.enabled);
 
