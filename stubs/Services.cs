@@ -81,11 +81,7 @@ public delegate void InitDelegate();
 public delegate void HideUnityDelegate(bool isGameShown);
 public delegate void FacebookDelegate(FBResult result);
 
-public class FBResult
-{
-    public string Text { get; set; }
-    public string Error { get; set; }
-}
+public class FBResult { }
 
 public static class FB
 {
@@ -107,7 +103,7 @@ public static class FB
         {
             IsLoggedIn = true;
             Debug.Log("FB.Login " + scope);
-            if (callback != null) callback(new FBResult { Text = "logged in" });
+            if (callback != null) callback(new FBResult());
         });
     }
 

@@ -49,7 +49,6 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public bool isPlaying { get; private set; }
-        public float volume { get; set; } = 1;
 
         public void Play() { isPlaying = true; }
         public void PlayDelayed(float delay) { isPlaying = true; }
