@@ -82,7 +82,7 @@ public class LootTests
         AvatarRepository.addExp(200, 1);
         AvatarRepository.addExp(50, 9);
         hero = AvatarRepository.GetActiveAvatar();
-        Assert.Equal(new object[] { 1770, 1, 100f, 0f, 0f, 0f, 0f }, new object[] { hero.XP, hero.Strength_Currentlevel, hero.Strength_Currentlevel_XP, hero.Stamina_Currentlevel_XP, hero.Social_Currentlevel_XP, hero.Spirit_Currentlevel_XP, 0f });
+        Assert.Equal(new object[] { 1770, 1, 100f, 0f, 0f, 0f }, new object[] { hero.XP, hero.Strength_Currentlevel, hero.Strength_Currentlevel_XP, hero.Stamina_Currentlevel_XP, hero.Social_Currentlevel_XP, hero.Spirit_Currentlevel_XP });
     }
 
     [Fact]

@@ -52,7 +52,7 @@ namespace UnityEngine
         /// </summary>
         public static Object Instantiate(Object original)
         {
-            var source = original as GameObject ?? ((Component)original).gameObject;
+            var source = (GameObject)original;
             var map = new Dictionary<Object, Object>();
             var copy = GameObject.Clone(source, null, map);
             copy.name = source.name + "(Clone)";
@@ -68,7 +68,7 @@ namespace UnityEngine
                 }
             }
             copy.Wake();
-            return original is Component c ? copy.GetComponent(c.GetType()) : copy;
+            return copy;
         }
     }
 
