@@ -5,7 +5,7 @@ using UnityEngine;
 /// One row of the to-do list. Holding its epicness rosette fights the task: let go after holdTime
 /// seconds and it is completed.
 /// </summary>
-public class TaskControl : PositionControl
+public class TaskControl : PositionControl, IGlobalTouchListener
 {
     public float holdTime = 1f;
     float timeStartedCompleting;
@@ -18,6 +18,7 @@ public class TaskControl : PositionControl
     private void Awake()
     {
         animator = GetComponent<Animator>();
+        TouchControl.AddGlobalTouchListener(this);
     }
 
     private void UpdateDescription()
@@ -112,6 +113,16 @@ public class TaskControl : PositionControl
         animator.SetBool("isDeleting", false);
     }
 
+    public void OnSwipeUp()
+    {
+        swiped = true;
+    }
+
+    public void OnSwipeDown()
+    {
+        swiped = true;
+    }
+
     /// <summary>
     /// A tap, not a swipe, opens the task in the editor.
     /// </summary>
@@ -131,4 +142,20 @@ public class TaskControl : PositionControl
         AudioControl.PlayDeleteAudio();
         StartCoroutine(parent.RefreshFromDB(false));
     }
+
+    #region IGlobalTouchListener implementation
+
+    public void OnGlobalTouchBegins(GameObject objectTouched)
+    {
+        // Touching anything but a delete control cancels a pending delete.
+        if (objectTouched == null || objectTouched.GetComponent<DeleteControl>() == null)
+        {
+            if (animator != null)
+            {
+                animator.SetBool("isDeleting", false);
+            }
+        }
+    }
+
+    #endregion
 }

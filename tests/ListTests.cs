@@ -168,7 +168,7 @@ public class ListTests
     }
 
     [Fact]
-    public void SwipingLeftThenTappingDeleteRemovesAToDoRow()
+    public void SwipingLeftThenTappingDeleteRemovesAToDoRowAndTouchingElsewhereCancels()
     {
         Launch();
         NewTask("keep", DateTime.Today);
@@ -178,6 +178,10 @@ public class ListTests
         Swipe(row, -60);
         Assert.True(row.GetComponent<Animator>().GetBool("isDeleting"));
         Assert.Equal(string.Empty, Application.loadedLevelName);
+        Touch(TouchPhase.Began, new Vector2(5000, 5000));
+        Touch(TouchPhase.Ended, new Vector2(5000, 5000));
+        Assert.False(row.GetComponent<Animator>().GetBool("isDeleting"));
+        Swipe(row, -60);
         Tap(row.transform.Find("deleteButton").gameObject);
         Assert.Equal(new[] { "keep" }, TaskRepository.GetTasksAsList().Select(t => t.Description));
         Assert.True(Playing("EW_delete"));
@@ -187,12 +191,20 @@ public class ListTests
     }
 
     [Fact]
-    public void TappingAToDoRowOpensItInTheEditor()
+    public void TappingAToDoRowOpensItInTheEditorAndScrollingOpensNothing()
     {
         Launch();
         var task = NewTask("edit me", DateTime.Today);
         var list = TodoScene();
-        Tap(Row(list, "edit me"));
+        var row = Row(list, "edit me");
+        foreach (var dy in new[] { 60, -60 })
+        {
+            Touch(TouchPhase.Began, At(row));
+            Touch(TouchPhase.Moved, new Vector2(At(row).x, At(row).y + dy));
+            Touch(TouchPhase.Ended, At(row));
+            Assert.Equal(string.Empty, Application.loadedLevelName);
+        }
+        Tap(row);
         Assert.Equal("EditTask", Application.loadedLevelName);
         Assert.Equal(task.Quest_Id, EditTaskControl.CurrentTask.Quest_Id);
     }
