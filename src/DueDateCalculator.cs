@@ -72,6 +72,12 @@ internal class DueDateCalculator
         DateTime date = task.GetDateTimeLocal();
         while (true)
         {
+            // Each Saturday, the old due date included, the remaining freq-1 weeks are skipped.
+            // With freq 2, the next day checked is the Sunday of the week after next.
+            if (date.DayOfWeek == DayOfWeek.Saturday)
+            {
+                date = date.AddDays((freq - 1) * 7);
+            }
             // The search starts the day after the old due date, and only dates after today
             // qualify.
             date = date.AddDays(1);
@@ -79,12 +85,6 @@ internal class DueDateCalculator
                 && date > DateTime.Today)
             {
                 return date;
-            }
-            // Each Saturday the remaining freq-1 weeks are skipped. With freq 2, the next day
-            // checked is the Sunday of the week after next.
-            if (date.DayOfWeek == DayOfWeek.Saturday)
-            {
-                date = date.AddDays((freq - 1) * 7);
             }
         }
     }

@@ -31,8 +31,9 @@ public class LootsAcquiredRepository : MonoBehaviour {
 		lootToAcquire.Quest_ID = task.Quest_Id;
 		lootToAcquire.QuestDesc = qDescription;
 		lootToAcquire.Epicness = epicness;
-		// Stores today's date as Unix seconds, as LootAcquired.GetDateAsDateTime reads it.
-		lootToAcquire.Date = new System.DateTimeOffset(System.DateTime.Today).ToUnixTimeSeconds();
+		// Stores today's date as the Unix seconds of its midnight UTC, so that
+		// LootAcquired.GetDateAsDateTime reads it back as today in every time zone.
+		lootToAcquire.Date = new System.DateTimeOffset(System.DateTime.Today.Ticks, System.TimeSpan.Zero).ToUnixTimeSeconds();
 		database.updateAcquiredLoot (lootToAcquire);
 	}
 

@@ -23,9 +23,9 @@ public class RepeatSelector : MonoBehaviour {
 					week += (Days)day == Days.Monday ? "M" : (Days)day == Days.Wednesday ? "W" : ((Days)day).ToString().Substring(0,2);
 				}
 			}
-			return week + string.Format(" every {0}week{1}", t.RepeatFreq <= 1 ? string.Empty : t.RepeatFreq.ToString(), t.RepeatFreq <= 1 ? string.Empty : "s");
+			return week + string.Format(" every {0}week{1}", t.RepeatFreq <= 1 ? string.Empty : t.RepeatFreq + " ", t.RepeatFreq <= 1 ? string.Empty : "s");
 		} else if (t.RecurranceRule == (int)Recurrance.DAYS_OF_MONTH) {
-			return string.Format("Some days every {0} month{1}", t.RepeatFreq <= 1 ? string.Empty : t.RepeatFreq.ToString(), t.RepeatFreq <= 1 ? string.Empty : "s");
+			return string.Format("Some days every {0}month{1}", t.RepeatFreq <= 1 ? string.Empty : t.RepeatFreq + " ", t.RepeatFreq <= 1 ? string.Empty : "s");
 		} else if (t.RecurranceRule == (int)Recurrance.DAYS_EACH_MONTH) {
 			// Under this rule, RepeatFreq holds a weekday and RepeatFreqAux holds a week of month.
 			DayOfWeek weekday = (DayOfWeek)t.RepeatFreq;

@@ -63,9 +63,13 @@ public class LootTests
     public void ReachingTheTargetWinsTheLootAndMakesANewTarget()
     {
         Launch();
-        var won = Win("slay");
+        LootAcquired won = null;
+        InZone("Asia/Tokyo", () =>
+        {
+            won = Win("slay");
+            Assert.Equal(DateTime.Today, won.GetDateAsDateTime());
+        });
         Assert.True(LootsAcquiredRepository.isAcquired(won.Loot_ID));
-        Assert.Equal(DateTime.Today, won.GetDateAsDateTime().ToLocalTime());
         Assert.Equal("slay", won.QuestDesc);
         Assert.Equal(2, LootsAcquiredRepository.getAcquiredLoots().Count());
         Assert.True(LootsAcquiredRepository.getNextLootOnTarget().Miles > won.Miles);

@@ -58,6 +58,24 @@ static class Support
         return avatar;
     }
 
+    /// <summary>Runs body with the machine's time zone set to zone, one away from UTC, then restores it.</summary>
+    public static void InZone(string zone, Action body)
+    {
+        var before = Environment.GetEnvironmentVariable("TZ");
+        Environment.SetEnvironmentVariable("TZ", zone);
+        TimeZoneInfo.ClearCachedData();
+        try
+        {
+            Assert.NotEqual(TimeSpan.Zero, TimeZoneInfo.Local.BaseUtcOffset);
+            body();
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("TZ", before);
+            TimeZoneInfo.ClearCachedData();
+        }
+    }
+
     public static void Setting(string key, bool on)
     {
         using (var db = new SettingsKvDatabase(Application.persistentDataPath + "/db.dat"))

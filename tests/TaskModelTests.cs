@@ -30,6 +30,8 @@ public class TaskModelTests
         Assert.Equal(new DateTime(2030, 1, 15), Next(new DateTime(2030, 1, 1), Recurrance.GIVEN_PERIOD, 2, (int)Period.Week));
         // Friday 4 January, then every second week on Monday and Friday: the next week is skipped.
         Assert.Equal(new DateTime(2030, 1, 14), Next(new DateTime(2030, 1, 4), Recurrance.DAYS_OF_WEEK, 2, (int)(Days.Monday | Days.Friday)));
+        // Due on a Saturday, every second Saturday: the week after it is skipped too.
+        Assert.Equal(new DateTime(2031, 3, 22), Next(new DateTime(2031, 3, 8), Recurrance.DAYS_OF_WEEK, 2, (int)Days.Saturday));
         var fifteenthAndLast = (1 << 14) | (1 << 31);
         Assert.Equal(new DateTime(2030, 1, 31), Next(new DateTime(2030, 1, 20), Recurrance.DAYS_OF_MONTH, 2, fifteenthAndLast));
         Assert.Equal(new DateTime(2030, 3, 15), Next(new DateTime(2030, 1, 31), Recurrance.DAYS_OF_MONTH, 2, fifteenthAndLast));
@@ -80,24 +82,15 @@ public class TaskModelTests
     [InlineData("Pacific/Kiritimati")]
     public void NoDueDateStoresAndReadsBackInAnyZone(string zone)
     {
-        var before = Environment.GetEnvironmentVariable("TZ");
-        Environment.SetEnvironmentVariable("TZ", zone);
-        TimeZoneInfo.ClearCachedData();
-        try
+        InZone(zone, () =>
         {
-            Assert.NotEqual(TimeSpan.Zero, TimeZoneInfo.Local.BaseUtcOffset);
             var task = AppStartControl.newTask(DateTime.Today, "someday", 100);
             task.SetLocalDate(DateTime.MaxValue);
             task.SetLocalTime(23, 30);
             task.SetUTCDateAndTime();
             Assert.Equal(DateTime.MaxValue.Date, task.GetDateTimeLocal().Date);
             Assert.True(new DateTime(1970, 1, 1).AddMilliseconds(task.DueDate) > DateTime.MaxValue.AddYears(-1));
-        }
-        finally
-        {
-            Environment.SetEnvironmentVariable("TZ", before);
-            TimeZoneInfo.ClearCachedData();
-        }
+        });
     }
 
     static string RepeatText(Task task)
@@ -116,8 +109,9 @@ public class TaskModelTests
         var today = DateTime.Today;
         Assert.Equal("Every 2 weeks", RepeatText(Repeating(today, Recurrance.GIVEN_PERIOD, 2, (int)Period.Week)));
         Assert.Equal("Every 1 day", RepeatText(Repeating(today, Recurrance.GIVEN_PERIOD, 1, (int)Period.Day)));
-        Assert.Equal("MWFrSu every 2weeks", RepeatText(Repeating(today, Recurrance.DAYS_OF_WEEK, 2, (int)(Days.Monday | Days.Wednesday | Days.Friday | Days.Sunday))));
+        Assert.Equal("MWFrSu every 2 weeks", RepeatText(Repeating(today, Recurrance.DAYS_OF_WEEK, 2, (int)(Days.Monday | Days.Wednesday | Days.Friday | Days.Sunday))));
         Assert.Equal("Some days every 2 months", RepeatText(Repeating(today, Recurrance.DAYS_OF_MONTH, 2, 1)));
+        Assert.Equal("Some days every month", RepeatText(Repeating(today, Recurrance.DAYS_OF_MONTH, 1, 1)));
         Assert.Equal("Last Friday every month", RepeatText(Repeating(today, Recurrance.DAYS_EACH_MONTH, (int)DayOfWeek.Friday, (int)WeekOfMonth.Last)));
         Assert.Equal("Never", RepeatText(AppStartControl.newTask(today, "once", 100)));
 
