@@ -2,7 +2,8 @@
 // and sharing service (FB, FBResult) and the analytics component (GoogleAnalyticsV3). They show
 // nothing and reach no server: they log what they are asked to do. An interstitial is loaded once
 // LoadAd was called, and no longer after Destroy. FB answers Init and Login through their callbacks
-// on the next frame, as a service would; Login logs the player in and Feed logs the post.
+// on the next frame, as a service would; Login logs the player in and Feed logs the post. A Login
+// called before Init has answered logs nobody in: its callback answers all the same, and the log says so.
 using System;
 using UnityEngine;
 
@@ -99,10 +100,18 @@ public static class FB
 
     public static void Login(string scope, FacebookDelegate callback)
     {
+        bool initialized = IsInitialized;
         Host.Later(() =>
         {
-            IsLoggedIn = true;
-            Debug.Log("FB.Login " + scope);
+            if (initialized)
+            {
+                IsLoggedIn = true;
+                Debug.Log("FB.Login " + scope);
+            }
+            else
+            {
+                Debug.Log("FB not initialised: Login " + scope + " logged nobody in");
+            }
             if (callback != null) callback(new FBResult());
         });
     }

@@ -70,7 +70,7 @@ public class LaunchTests
     {
         menu = Obj("ChangeAvatarMenu", null, typeof(ChangeAvatarMenu));
         var input = Obj("nameInput", null, typeof(InputField), typeof(NameText));
-        Obj("nameText", input, typeof(Text));
+        input.GetComponent<InputField>().textComponent = Obj("nameText", input, typeof(Text)).GetComponent<Text>();
         var all = Obj("heroes");
         return Enumerable.Range(0, 5).Select(id =>
         {
@@ -99,7 +99,7 @@ public class LaunchTests
         Assert.Equal("Level 1", GameObject.Find("hero3/level").GetComponent<Text>().text);
         Assert.True(heroes[0].transform.Find("selected").gameObject.activeSelf);
 
-        GameObject.Find("nameText").GetComponent<Text>().text = "Ada";
+        GameObject.Find("nameInput").GetComponent<InputField>().text = "Ada";
         Tap(heroes[2]);
         Assert.False(heroes[0].transform.Find("selected").gameObject.activeSelf);
         Tap(heroes[2].transform.Find("Done").gameObject);

@@ -40,6 +40,17 @@ public class ServiceTests
         Assert.Equal(2, Feeds());
     }
 
+    [Fact]
+    public void AShareBeforeInitHasAnsweredPostsOnce()
+    {
+        Fresh();
+        new FBController().Share("caption", "has just acquired Sword", "http://link");
+        Host.Frames(3);
+        Assert.True(FB.IsLoggedIn);
+        Assert.Equal(1, Host.Log.Count(l => l.StartsWith("FB.Login ")));
+        Assert.Equal(1, Feeds());
+    }
+
     static int AdsShown() { return Host.Log.Count(l => l.StartsWith("Ad shown")); }
 
     [Fact]

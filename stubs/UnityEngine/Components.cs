@@ -121,7 +121,19 @@ namespace UnityEngine.UI
             public void Invoke(string text) { foreach (var l in listeners.ToArray()) l(text); }
         }
 
-        public string text { get; set; }
+        private string typed;
+
+        /// <summary>The text typed or set; it shows in textComponent, the Text linked to the field.</summary>
+        public string text
+        {
+            get { return typed; }
+            set
+            {
+                typed = value;
+                if (textComponent != null) textComponent.text = value;
+            }
+        }
+        public Text textComponent { get; set; }
         public SubmitEvent onEndEdit { get; private set; } = new SubmitEvent();
 
         internal override Component CloneFor(GameObject go)
