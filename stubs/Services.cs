@@ -3,7 +3,8 @@
 // nothing and reach no server: they log what they are asked to do. An interstitial is loaded once
 // LoadAd was called, and no longer after Destroy. FB answers Init and Login through their callbacks
 // on the next frame, as a service would; Login logs the player in and Feed logs the post. A Login
-// called before Init has answered logs nobody in: its callback answers all the same, and the log says so.
+// called before Init has answered logs nobody in: its callback answers all the same, and the log
+// says so.
 using System;
 using UnityEngine;
 
