@@ -58,7 +58,7 @@ static class Support
         return avatar;
     }
 
-    /// <summary>Runs body with the machine's time zone set to zone, one away from UTC, then restores it.</summary>
+    /// <summary>Runs body with the time zone set to zone, which must differ from UTC, then restores it.</summary>
     public static void InZone(string zone, Action body)
     {
         var before = Environment.GetEnvironmentVariable("TZ");
