@@ -6,8 +6,9 @@ public class BackButtonControl : MonoBehaviour
 
     private void Update()
     {
-        // Only Android is checked; the Escape key reports the hardware back key there.
-        if (Application.platform == RuntimePlatform.Android && Input.GetKey(KeyCode.Escape))
+        // Only Android is checked; the Escape key reports the hardware back key there. Only the
+        // frame it is pressed in counts, so a held key leaves one level.
+        if (Application.platform == RuntimePlatform.Android && Input.GetKeyDown(KeyCode.Escape))
         {
             Application.LoadLevel(levelToGoTo);
         }

@@ -13,8 +13,8 @@ public class DueDateSelector : MonoBehaviour {
 
 	private DateTime dueDate;
 	/// <summary>
-	/// Set from the Java callback and consumed in Update, so the task and UI change on Unity's main
-	/// thread.
+	/// Set from the Java callback and consumed in Update, so the task, the alarm controls and the
+	/// UI change on Unity's main thread.
 	/// </summary>
 	private bool updated;
 	public static bool dateBtnOk;
@@ -22,6 +22,15 @@ public class DueDateSelector : MonoBehaviour {
 	private void Update ()
 	{
 		if (updated) {
+			// A real date re-enables the alarm controls. Choosing "No Due Date" turns the
+			// alarm off and disables those controls.
+			GameObject goalert = GameObject.Find ("alarm");
+			if (dueDate == DateTime.MaxValue) {
+				goalert.GetComponent<AlarmSelector>().Toggle(false);
+			}
+			foreach (BoxCollider child in goalert.GetComponentsInChildren<BoxCollider>()){
+				child.enabled = dueDate != DateTime.MaxValue;
+			}
 			Debug.Log("Due Date: " + dueDate);
 			Debug.Log(dueDate.GetShortDateForLocale());
 			// Dates within a year of MaxValue count as "no due date". The same threshold is used
@@ -65,24 +74,15 @@ public class DueDateSelector : MonoBehaviour {
 
 		void onClick(AndroidJavaObject dialog, int which) {
 			Debug.Log ("here " + which);
-			GameObject goalert = GameObject.Find ("alarm");
+			// This runs on Android's UI thread, so Update makes the Unity changes.
 			if (which == PositiveButton) {
 				// The picker's month is zero-based, so 1 is added, and the time of day is carried
 				// over from dt.
 				_selector.dueDate = new DateTime(dialog.Call<int>("getYear"), dialog.Call<int>("getMonthOfYear") + 1, dialog.Call<int>("getDayOfMonth"), dt.Hour, dt.Minute, dt.Second, 0, dt.Kind);
 				_selector.updated = true;
-				// A real date re-enables the alarm controls. Choosing "No Due Date" turns the
-				// alarm off and disables those controls.
-				foreach (BoxCollider child in goalert.GetComponentsInChildren<BoxCollider>()){
-					child.enabled = true;
-				}
 			} else if(which == NegativeButton) {
 				_selector.dueDate = DateTime.MaxValue;
 				_selector.updated = true;
-				goalert.GetComponent<AlarmSelector>().Toggle(false);
-				foreach (BoxCollider child in goalert.GetComponentsInChildren<BoxCollider>()){
-					child.enabled = false;
-				}
 			}
 		}
 	}

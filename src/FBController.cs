@@ -47,6 +47,7 @@ public class FBController {
 			// Callback re-enters Share once Init finishes, so sharing resumes after
 			// initialisation.
 			FB.Init(Callback,null);
+			return;
 		}
 
 

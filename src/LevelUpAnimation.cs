@@ -11,7 +11,8 @@ public class LevelUpAnimation : MonoBehaviour {
 		// A pending loot animation is shown before leaving, otherwise the game goes to
 		// ProfileScene.
 		if (LootFoundPending) {
-			GameObject lootFoundAnimationObject = GameObject.Find ("Animations/LootFound");
+			// Transform.Find also finds the inactive LootFound, which GameObject.Find skips.
+			GameObject lootFoundAnimationObject = GameObject.Find ("Animations").transform.Find ("LootFound").gameObject;
 			AudioControl.PlayLootFoundAudio ();
 			lootFoundAnimationObject.SetActive (true);
 			lootFoundAnimationObject.GetComponent<Animator> ().SetBool ("Move", true);

@@ -10,7 +10,7 @@ using System.Collections.Generic;
 public class TouchControl : MonoBehaviour
 {
     /// <summary>
-    /// Static, so listeners outlive scene loads; they are only ever added.
+    /// Static, so listeners outlive scene loads; destroyed ones are dropped at the next touch.
     /// </summary>
     private static readonly List<IGlobalTouchListener> globalTouchListeners
         = new List<IGlobalTouchListener>();
@@ -49,6 +49,7 @@ public class TouchControl : MonoBehaviour
             pos = t.position;
             if (t.phase == TouchPhase.Began)
             {
+                objectTouched = null;
                 if (SwipeID == -1)
                 {
                     SwipeID = t.fingerId;
@@ -68,6 +69,7 @@ public class TouchControl : MonoBehaviour
        
     
                 // Global listeners hear every begin, whether or not a collider was hit.
+                globalTouchListeners.RemoveAll(x => x is Object && (Object)x == null);
                 globalTouchListeners.ForEach(x => x.OnGlobalTouchBegins(objectTouched));
                 
             }

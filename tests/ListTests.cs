@@ -314,6 +314,8 @@ public class ListTests
         Swipe(target.gameObject, 60);
         Assert.Equal(new[] { "begins", "touch", "touch", "left", "ends", "up", "begins", "touch", "right", "ends" }, target.heard);
         Touch(TouchPhase.Began, off);
-        Assert.Equal(new[] { "global target", "global target", "global target", "global target", "global none" }, listener.heard);
+        Input.SetTouches(new UnityEngine.Touch { fingerId = 1, position = on, phase = TouchPhase.Began }, new UnityEngine.Touch { fingerId = 2, position = off, phase = TouchPhase.Began });
+        Host.Frame();
+        Assert.Equal(new[] { "global target", "global target", "global target", "global target", "global none", "global target", "global none" }, listener.heard);
     }
 }

@@ -39,6 +39,10 @@ public class NavigationTests
         Input.PressKey(KeyCode.Escape);
         Host.Frame();
         Assert.Equal("Options", Application.loadedLevelName);
+        Obj("back", null, typeof(BackButtonControl)).GetComponent<BackButtonControl>().levelToGoTo = "MainMenu";
+        Input.HoldKey(KeyCode.Escape);
+        Host.Frame();
+        Assert.Equal(0, Loads("MainMenu"));
         Obj("loader", null, typeof(MainMenuLoader));
         Host.Frame();
         Assert.Equal("MainMenu", Application.loadedLevelName);
@@ -77,10 +81,13 @@ public class NavigationTests
         animations.GetComponent<Animator>().SetBool("Move", true);
         var levelUp = GameObject.Find("LevelUp");
         levelUp.GetComponent<LevelUpAnimation>().LootFoundPending = true;
+        var lootFound = GameObject.Find("LootFound");
+        lootFound.SetActive(false);
         Tap(levelUp);
         Assert.False(levelUp.activeSelf);
         Assert.False(animations.GetComponent<Animator>().GetBool("Move"));
-        Assert.True(GameObject.Find("LootFound").GetComponent<Animator>().GetBool("Move"));
+        Assert.True(lootFound.activeSelf);
+        Assert.True(lootFound.GetComponent<Animator>().GetBool("Move"));
         Assert.True(Playing("EW_lootfound"));
         Assert.Equal(string.Empty, Application.loadedLevelName);
         levelUp.SetActive(true);
@@ -115,7 +122,7 @@ public class NavigationTests
         unlit.Add<MenuColor>().sceneToTurnOn = "Loot";
         Host.Frame();
         Assert.Equal(255, lit.GetComponent<Image>().color.r);
-        Assert.Equal(230, lit.GetComponentInChildren<Text>().color.g);
+        Assert.Equal(230 / 255f, lit.GetComponentInChildren<Text>().color.g);
         Assert.Equal(0, unlit.GetComponent<Image>().color.r);
     }
 

@@ -46,6 +46,7 @@ public class ServiceTests
         Fresh();
         new FBController().Share("caption", "has just acquired Sword", "http://link");
         Host.Frames(3);
+        Assert.DoesNotContain(Host.Log, l => l.StartsWith("FB not initialised"));
         Assert.True(FB.IsLoggedIn);
         Assert.Equal(1, Host.Log.Count(l => l.StartsWith("FB.Login ")));
         Assert.Equal(1, Feeds());

@@ -38,6 +38,9 @@ public class TaskModelTests
         Assert.Equal(new DateTime(2030, 3, 29), Next(new DateTime(2030, 3, 1), Recurrance.DAYS_EACH_MONTH, (int)DayOfWeek.Friday, (int)WeekOfMonth.Last));
         Assert.Equal(new DateTime(2030, 1, 25), Next(new DateTime(2030, 1, 1), Recurrance.DAYS_EACH_MONTH, (int)DayOfWeek.Friday, (int)WeekOfMonth.Last));
         Assert.Equal(new DateTime(2030, 1, 21), Next(new DateTime(2030, 1, 1), Recurrance.DAYS_EACH_MONTH, (int)DayOfWeek.Monday, (int)WeekOfMonth.Third));
+        // Due months ago: the next third Monday after today, as with the other rules.
+        var late = Next(DateTime.Today.AddMonths(-6), Recurrance.DAYS_EACH_MONTH, (int)DayOfWeek.Monday, (int)WeekOfMonth.Third);
+        Assert.InRange(late, DateTime.Today.AddDays(1), DateTime.Today.AddDays(35));
         Assert.Equal(DateTime.MaxValue, DueDateCalculator.nextDueDate(AppStartControl.newTask(DateTime.Today, "once", 100)));
     }
 

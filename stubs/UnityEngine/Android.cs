@@ -2,11 +2,13 @@
 // AndroidJavaRunnable), standing for the phone and the game's Java activity. Every call is logged
 // with its arguments and recorded; Call<T> answers what the host set for that method, and
 // "getAudioStatus" answers 2, the ringer on, unless set. runOnUiThread runs the runnable at once.
+// A proxy is called back on a thread of its own, as on Android's UI thread, and Invoke waits for it.
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.ExceptionServices;
+using System.Threading;
 
 namespace UnityEngine
 {
@@ -19,7 +21,8 @@ namespace UnityEngine
         public object[] args;
     }
 
-    public class AndroidJavaObject
+    /// <summary>Dispose releases nothing: the stand-in holds no Java reference.</summary>
+    public class AndroidJavaObject : IDisposable
     {
         private static AndroidJavaObject activity;
         private static readonly Dictionary<string, object> classAnswers = new Dictionary<string, object>();
@@ -51,6 +54,8 @@ namespace UnityEngine
         public static void SetAnswer(string javaClass, string methodName, object answer) { classAnswers[javaClass + "." + methodName] = answer; }
 
         public static AndroidJavaCall[] CallsTo(string methodName) { return Calls.Where(c => c.method == methodName).ToArray(); }
+
+        public void Dispose() { }
 
         public void Call(string methodName, params object[] args)
         {
@@ -104,15 +109,17 @@ namespace UnityEngine
         {
             var method = GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
                 .First(m => m.Name == methodName && m.GetParameters().Length == args.Length);
-            try
+            AndroidJavaObject result = null;
+            Exception error = null;
+            var javaThread = new Thread(() =>
             {
-                return method.Invoke(this, args) as AndroidJavaObject;
-            }
-            catch (TargetInvocationException e)
-            {
-                ExceptionDispatchInfo.Capture(e.InnerException).Throw();
-                return null;
-            }
+                try { result = method.Invoke(this, args) as AndroidJavaObject; }
+                catch (TargetInvocationException e) { error = e.InnerException; }
+            });
+            javaThread.Start();
+            javaThread.Join();
+            if (error != null) ExceptionDispatchInfo.Capture(error).Throw();
+            return result;
         }
     }
 }

@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.ExceptionServices;
+using System.Threading;
 
 namespace UnityEngine
 {
@@ -15,6 +16,8 @@ namespace UnityEngine
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
         internal static readonly List<Action> nextFrame = new List<Action>();
         internal static bool levelRequested;
+        /// <summary>The engine's thread: the one that last reset the host, else the first to use it.</summary>
+        internal static Thread mainThread = Thread.CurrentThread;
 
         /// <summary>Every line that Debug, GUI and the service stand-ins wrote, in order.</summary>
         public static readonly List<string> Log = new List<string>();
@@ -56,6 +59,7 @@ namespace UnityEngine
         /// <summary>Clears the scene, kept objects, resources, input, time, logs and service state.</summary>
         public static void Reset()
         {
+            mainThread = Thread.CurrentThread;
             foreach (var go in objects.ToArray()) go.DestroyNow();
             pendingDestroy.Clear();
             coroutines.Clear();

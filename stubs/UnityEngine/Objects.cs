@@ -7,6 +7,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
+using System.Threading;
 
 namespace UnityEngine
 {
@@ -180,9 +181,11 @@ namespace UnityEngine
 
         /// <summary>
         /// An active object by name, or by a path of names such as "A/B" read from the bottom up.
+        /// As in Unity, only the engine's thread may call it.
         /// </summary>
         public static GameObject Find(string name)
         {
+            if (Thread.CurrentThread != Host.mainThread) throw new InvalidOperationException("Find can only be called from the main thread.");
             var path = name.Trim('/').Split('/');
             foreach (var go in Host.objects.ToArray())
             {

@@ -124,24 +124,28 @@ namespace UnityEngine
         public static int height { get; set; } = 1920;
     }
 
-    /// <summary>Fed by the host for the next frame: touches and keys pressed in it.</summary>
+    /// <summary>Fed by the host for the next frame: touches, and keys pressed or still held in it.</summary>
     public static class Input
     {
         private static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
+        private static readonly HashSet<KeyCode> keysHeld = new HashSet<KeyCode>();
         public static Touch[] touches { get; private set; } = new Touch[0];
         public static bool multiTouchEnabled { get; set; }
 
         public static Touch GetTouch(int index) { return touches[index]; }
-        public static bool GetKey(KeyCode key) { return keysDown.Contains(key); }
+        public static bool GetKey(KeyCode key) { return keysHeld.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
 
         public static void SetTouches(params Touch[] next) { touches = next; }
-        public static void PressKey(KeyCode key) { keysDown.Add(key); }
+        public static void PressKey(KeyCode key) { keysDown.Add(key); keysHeld.Add(key); }
+        /// <summary>A key pressed in an earlier frame and still held in this one.</summary>
+        public static void HoldKey(KeyCode key) { keysHeld.Add(key); }
 
         internal static void Clear()
         {
             touches = new Touch[0];
             keysDown.Clear();
+            keysHeld.Clear();
         }
     }
 
