@@ -6,7 +6,7 @@ public class AndroidVolumeController
 
 	/// <summary>
 	/// Builds a new Java SoundManager on each call, which happens for every sound played and every
-	/// 100 frames.
+	/// 100 frames, and releases its Java handles once the status is read.
 	/// </summary>
 	public static void UpdateVolumeFromPhoneSetting ()
 	{
@@ -16,6 +16,9 @@ public class AndroidVolumeController
 			new AndroidJavaObject ("com.jalvarix.sound.SoundManager", activity);
 		// Only status 2 leaves the game audible; every other value mutes the whole listener.
 		int audioStatus = soundManager.Call<int> ("getAudioStatus");
+		soundManager.Dispose ();
+		activity.Dispose ();
+		playerClass.Dispose ();
 
 		if (audioStatus == 2) {
 			//unmute	

@@ -56,6 +56,8 @@ public class AppStartControl : MonoBehaviour
             AndroidJavaClass unityPlayer = new AndroidJavaClass ("com.unity3d.player.UnityPlayer");
             AndroidJavaObject currentActivity = unityPlayer.GetStatic<AndroidJavaObject> ("currentActivity");
             currentActivity.Call("setAlarmRepeat");
+            currentActivity.Dispose ();
+            unityPlayer.Dispose ();
         }
     }
 

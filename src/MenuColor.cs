@@ -14,9 +14,10 @@ public class MenuColor : MonoBehaviour
         {
             if (Application.loadedLevelName == scene)
             {
-                // Color takes 0..1 components, so these values clamp to white.
+                // Color takes 0..1 components, so the image's values clamp to white; the text is
+                // light grey.
                 GetComponent<Image>().color = new Color(255, 255, 255);
-                transform.GetComponentInChildren<Text>().color = new Color(230, 230, 230);
+                transform.GetComponentInChildren<Text>().color = new Color(230 / 255f, 230 / 255f, 230 / 255f);
             }
         }
     }
