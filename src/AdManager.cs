@@ -6,7 +6,7 @@ using UnityEngine.Advertisements;
 public class AdManager : MonoBehaviour {
 	private static readonly float adThreshold = 0.85f;
 	private static QuestDatabase _database;
-	private static bool isUnityAsInited = false, isAdcolonyInited = false, isVungleInited = false, isAdmobInited = false;
+	private static bool isUnityAdsInited = false, isAdcolonyInited = false, isVungleInited = false, isAdmobInited = false;
 	private static GoogleMobileAds.Api.InterstitialAd admobInterstitial;
 
 	void Awake() {
@@ -30,14 +30,14 @@ public class AdManager : MonoBehaviour {
 	}
 
 	static void InitUnityAds(){
-		if (!isUnityAsInited) {
+		if (!isUnityAdsInited) {
 			if (Advertisement.isSupported) {
 				Advertisement.Initialize ("YOUR_UNITY_ADS_GAME_ID", false);
 			} else {
 				Debug.Log("Platform not supported");
 			}
 			// The flag is set even on unsupported platforms, so initialisation is not retried.
-			isUnityAsInited = true;
+			isUnityAdsInited = true;
 		}
 	}
 
@@ -98,7 +98,7 @@ public class AdManager : MonoBehaviour {
 			}
 			VungleAndroid.playAd(false, string.Empty);
 		} else if (rand > 0.4F) {
-			if (!isUnityAsInited) {
+			if (!isUnityAdsInited) {
 				InitUnityAds ();
 			}
 			if (Advertisement.IsReady ()) {

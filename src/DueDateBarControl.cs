@@ -20,7 +20,7 @@ public class DueDateBarControl : PositionControl {
 	
 	private void UpdateDescription()
 	{
-		string descriptonString = dueDate.GetShortDateForLocale ();
+		string descriptionString = dueDate.GetShortDateForLocale ();
 		
 		transform.Find ("description/todayDescription").transform.renderer.enabled = false;
 		// The today marker is hidden by default and shown only for today's date.
@@ -28,15 +28,15 @@ public class DueDateBarControl : PositionControl {
 		
 		// MinValue marks an overdue task. Dates within a year of MaxValue mean no due date.
 		if (dueDate == DateTime.MinValue) {
-			descriptonString = "Overdue!";
+			descriptionString = "Overdue!";
 		} else if (dueDate >= DateTime.MaxValue.AddYears(-1)) {
-			descriptonString = "Due Some Day...";
+			descriptionString = "Due Some Day...";
 		}else if (DateTime.Compare (dueDate, System.DateTime.Today) == 0) {
 			transform.Find ("description/todayDescription").transform.renderer.enabled = true;
 		}
 
 
-		transform.Find("description/dueDateDescription").GetComponent<DescriptionControl>().UpdateDescription(descriptonString);
+		transform.Find("description/dueDateDescription").GetComponent<DescriptionControl>().UpdateDescription(descriptionString);
 	}
 
 }

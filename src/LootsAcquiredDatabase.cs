@@ -103,7 +103,7 @@ public class LootsAcquiredDatabase :SQLite.SQLiteConnection
 			return query.Where(loot => loot.Loot_ID == lootID && loot.Date != 0);
 		}
 		
-		public void InsertNewAcquitedLoot(LootAcquired loot)
+		public void InsertNewAcquiredLoot(LootAcquired loot)
 		{      
 			Insert(loot);
 		}

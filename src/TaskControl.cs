@@ -72,7 +72,7 @@ public class TaskControl : PositionControl, IGlobalTouchListener
         if (lootFound)
         {
             VariablesPassing.loot_ID = lootID;
-            VariablesPassing.new_loot_accquired = true;
+            VariablesPassing.new_loot_acquired = true;
         }
         var animations = GameObject.Find("Animations").transform;
         if (levelGained)

@@ -21,11 +21,11 @@ public class Template : MonoBehaviour
     private void Button()
     {
         // A new loot flag keeps the button hidden for this one scene, then the flag is cleared.
-        if (button != null && VariablesPassing.new_loot_accquired == false)
+        if (button != null && VariablesPassing.new_loot_acquired == false)
         {
             button.SetActive(true);
         }
-        VariablesPassing.new_loot_accquired = false;
+        VariablesPassing.new_loot_acquired = false;
     }
 
     private void Title()

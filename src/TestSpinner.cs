@@ -11,7 +11,7 @@ using UnityEngine;
             activity.Call("runOnUiThread", new AndroidJavaRunnable (() => {
                
                 AndroidJavaObject alert = new AndroidJavaObject("com.jalvarix.unityandroidalarm.CustomDialog", activity,"single_picker",
-                    new SetChosenValuenCallback(),
+                    new SetChosenValueCallback(),
                     ChosenValue.valuesToChoose,ChosenValue.valuesToChoose2);
                 
                 alert.Call("setPicker1Min", 1);
@@ -27,9 +27,9 @@ using UnityEngine;
         /// Java calls on the DialogListener interface are routed to the methods below with matching
         /// names and parameters.
         /// </summary>
-        class SetChosenValuenCallback : AndroidJavaProxy
+        class SetChosenValueCallback : AndroidJavaProxy
         {
-            public SetChosenValuenCallback() : base("com.jalvarix.unityandroidalarm.DialogListener"){
+            public SetChosenValueCallback() : base("com.jalvarix.unityandroidalarm.DialogListener"){
                 
             }
             void cancelled() {

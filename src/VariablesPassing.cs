@@ -8,7 +8,7 @@ public class VariablesPassing : MonoBehaviour
     public static string loot_ID;
     public static GameObject lootPanel;
     public static int lootPanelNumberOfTasks = 0;
-    public static bool new_loot_accquired = false;
+    public static bool new_loot_acquired = false;
 
     /// <summary>
     /// Both ratios start at 0; StartSlideIn divides by the width ratio, so set it before.

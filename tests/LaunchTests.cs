@@ -153,9 +153,9 @@ public class LaunchTests
         Assert.True(template.button.activeSelf);
 
         Host.Reset();
-        VariablesPassing.new_loot_accquired = true;
+        VariablesPassing.new_loot_acquired = true;
         template = Header(true);
         Assert.False(template.button.activeSelf);
-        Assert.False(VariablesPassing.new_loot_accquired);
+        Assert.False(VariablesPassing.new_loot_acquired);
     }
 }

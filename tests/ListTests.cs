@@ -122,7 +122,7 @@ public class ListTests
         var hero = AvatarRepository.GetActiveAvatar();
         Assert.Equal(new object[] { 1800, 2, 300f }, new object[] { hero.XP, hero.XP_Currentlevel, hero.Stamina_Currentlevel_XP });
         Assert.Equal(LootsRepository.GetLoot(target.Loot_ID).FileName.Substring(4), VariablesPassing.loot_ID);
-        Assert.True(VariablesPassing.new_loot_accquired);
+        Assert.True(VariablesPassing.new_loot_acquired);
         var levelUp = GameObject.Find("Animations/LevelUp");
         Assert.True(levelUp.GetComponent<Animator>().GetBool("Move"));
         Assert.True(levelUp.GetComponent<LevelUpAnimation>().LootFoundPending);

@@ -39,7 +39,7 @@ static class Support
             db.Execute("delete from sqlite_sequence");
         }
         VariablesPassing.loot_ID = null;
-        VariablesPassing.new_loot_accquired = false;
+        VariablesPassing.new_loot_acquired = false;
         EditTaskControl.SetTask(null, false);
         Time.deltaTime = 1f / 60;
     }
