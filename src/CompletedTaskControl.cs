@@ -72,9 +72,9 @@ public class CompletedTaskControl : CompletedPositionControl, IGlobalTouchListen
 
     private Vector3 GetTargetPosition(Touch touch)
     {
-        var screenPoz = Camera.main.transform.InverseTransformPoint(0, 0, 0);
-        var wtp = Camera.main.ScreenToWorldPoint(new Vector3(touch.position.x, touch.position.y, screenPoz.z));
-        var newPosition = new Vector3(transform.position.x, wtp.y, wtp.z);
+        var centerOfScreen = Camera.main.transform.InverseTransformPoint(0, 0, 0);
+        var touchPosition = Camera.main.ScreenToWorldPoint(new Vector3(touch.position.x, touch.position.y, centerOfScreen.z));
+        var newPosition = new Vector3(transform.position.x, touchPosition.y, touchPosition.z);
 
         return newPosition;
     }

@@ -99,13 +99,13 @@ public class CompletedTasksControl : MonoBehaviour
     {
         var taskPrefabObject = (GameObject)Instantiate(Resources.Load("completedTaskPrefab"));
 
-        var sortOfTask = taskPrefabObject.GetComponent<CompletedTaskControl>();
-        sortOfTask.SetParent(gameObject);
-        sortOfTask.SetTask(task);
-        sortOfTask.SetPositionIndex(count);
+        var completedTaskControl = taskPrefabObject.GetComponent<CompletedTaskControl>();
+        completedTaskControl.SetParent(gameObject);
+        completedTaskControl.SetTask(task);
+        completedTaskControl.SetPositionIndex(count);
 
-        sortOfTask.GetComponent<RectTransform>().anchoredPosition = GetAnchoredPosition();
-        sortOfTask.UpdateOriginalPosition();
+        completedTaskControl.GetComponent<RectTransform>().anchoredPosition = GetAnchoredPosition();
+        completedTaskControl.UpdateOriginalPosition();
 
         return taskPrefabObject;
     }

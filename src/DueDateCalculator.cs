@@ -32,8 +32,8 @@ internal class DueDateCalculator
     {
         int freq = task.RepeatFreq;
         Period period = (Period) task.RepeatFreqAux;
-        DateTime oldd = task.GetDateTimeLocal();
-        Debug.Log("old due date " + oldd);
+        DateTime oldDueDate = task.GetDateTimeLocal();
+        Debug.Log("old due date " + oldDueDate);
 
         DateTime d = task.GetDateTimeLocal();
 

@@ -24,11 +24,11 @@ public class DueDateSelector : MonoBehaviour {
 		if (updated) {
 			// A real date re-enables the alarm controls. Choosing "No Due Date" turns the
 			// alarm off and disables those controls.
-			GameObject goalert = GameObject.Find ("alarm");
+			GameObject alarm = GameObject.Find ("alarm");
 			if (dueDate == DateTime.MaxValue) {
-				goalert.GetComponent<AlarmSelector>().Toggle(false);
+				alarm.GetComponent<AlarmSelector>().Toggle(false);
 			}
-			foreach (BoxCollider child in goalert.GetComponentsInChildren<BoxCollider>()){
+			foreach (BoxCollider child in alarm.GetComponentsInChildren<BoxCollider>()){
 				child.enabled = dueDate != DateTime.MaxValue;
 			}
 			Debug.Log("Due Date: " + dueDate);

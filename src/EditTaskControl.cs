@@ -34,8 +34,8 @@ public class EditTaskControl : MonoBehaviour {
 			Debug.Log("Saving " + CurrentTask);
 			TaskRepository.Save(CurrentTask);			
 		}
-		AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-		AndroidJavaObject activity = jc.GetStatic<AndroidJavaObject> ("currentActivity");
+		AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+		AndroidJavaObject activity = unityPlayer.GetStatic<AndroidJavaObject> ("currentActivity");
 		// Alarm scheduling goes through the Unity activity's setAlarm and cancelAlarm methods. The
 		// month is zero-based for Java.
 		if (CurrentTask.HasAlarm) {

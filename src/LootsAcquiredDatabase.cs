@@ -21,7 +21,7 @@ public class LootsAcquiredDatabase :SQLite.SQLiteConnection
 		/// <summary>
 		/// Static, so it is opened once, on first use of this class, and shared by every instance.
 		/// </summary>
-		private static LootsDatabase lootdatabase = new LootsDatabase(Application.persistentDataPath+ "/db.dat");
+		private static LootsDatabase lootDatabase = new LootsDatabase(Application.persistentDataPath+ "/db.dat");
 		
 		/// <summary>
 		/// Seeds a first target only when the table is empty, so calling this repeatedly adds no
@@ -39,7 +39,7 @@ public class LootsAcquiredDatabase :SQLite.SQLiteConnection
 		}
 		
 		private void initialise(){
-			Loot nextLoot = lootdatabase.calNextLootOnTarget();
+			Loot nextLoot = lootDatabase.calNextLootOnTarget();
 			createNextAcquiredLoot(nextLoot);
 		}
 		
@@ -49,10 +49,10 @@ public class LootsAcquiredDatabase :SQLite.SQLiteConnection
 
 			System.Random rand = new System.Random ();
 			// rand.Next(6) gives 0..5, so this weight is one of 0, 0.2, 0.4, 0.6, 0.8 or 1.
-			float fourStepAllocation = (rand.Next(6) / 5.0f);			
+			float weight = (rand.Next(6) / 5.0f);			
 			// Blends between 50 and 150, then adds 0..39. For example, a weight of 0.4 and a roll
 			// of 10 give 90+10=100, then 100/30*3 = 10.
-			float baseMiles = (fourStepAllocation * 150) + (1-fourStepAllocation) * 50;
+			float baseMiles = (weight * 150) + (1-weight) * 50;
 			baseMiles += rand.Next(40);
 			baseMiles /= 30;
 			baseMiles *= 3;

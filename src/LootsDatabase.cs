@@ -25,10 +25,10 @@ public class LootsDatabase :SQLite.SQLiteConnection
 				loot => currentLevel >= loot.MinLevel
 			);
 			System.Random rand = new System.Random ();
-			// The upper bound is exclusive, so dex always points at an existing row when the count
+			// The upper bound is exclusive, so index always points at an existing row when the count
 			// is above zero.
-			int dex = rand.Next(0,query.Count());
-			return query.Skip(dex).Take(1).First();
+			int index = rand.Next(0,query.Count());
+			return query.Skip(index).Take(1).First();
 
 		}
 		
@@ -132,9 +132,9 @@ public class LootsDatabase :SQLite.SQLiteConnection
 					loot1 => loot1.Miles == 0 
 					);
 			
-			int dex = rand.Next(0,query.Count());
+			int index = rand.Next(0,query.Count());
 
-			Loot next = query.Skip(dex).Take(1).First();
+			Loot next = query.Skip(index).Take(1).First();
 			next.Miles = nextMileStone;
 			Update(next);
 		}	
@@ -149,9 +149,9 @@ public class LootsDatabase :SQLite.SQLiteConnection
 					);
 			
 			System.Random rand = new System.Random ();
-			int dex = rand.Next(0,query.Count());
+			int index = rand.Next(0,query.Count());
 
-			Loot next = query.Skip(dex).Take(1).First();
+			Loot next = query.Skip(index).Take(1).First();
 			// Integer division: for example, totalXP 120 gives 2+5 = 7.
 			next.Miles = totalXP/50 + 5;			
 			Update(next);
@@ -167,8 +167,8 @@ public class LootsDatabase :SQLite.SQLiteConnection
 				loot => currentLevel >= loot.MinLevel
 			);
 			System.Random rand = new System.Random ();
-			int dex = rand.Next(0,query.Count());
-			return query.Skip(dex).Take(1).First();
+			int index = rand.Next(0,query.Count());
+			return query.Skip(index).Take(1).First();
 			
 		}
 }

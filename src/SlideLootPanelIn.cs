@@ -125,16 +125,16 @@ public class SlideLootPanelIn : MonoBehaviour
         // card is darkened and sharing is turned off.
         if (acquiredLoot.Count() > 0)
         {
-            var ientor = acquiredLoot.GetEnumerator();
+            var enumerator = acquiredLoot.GetEnumerator();
             cardImage.color = new Color(0.996f, 0.996f, 0.996f, 1f);
             LootName.text = loot.Name;
             LootDes.text = loot.Desc;
             var count = 0;
-            while (ientor.MoveNext())
+            while (enumerator.MoveNext())
             {
                 // Tasks deleted since the loot was earned return null and are skipped without
                 // taking a row.
-                var task = TaskRepository.GetTask(ientor.Current.Quest_ID);
+                var task = TaskRepository.GetTask(enumerator.Current.Quest_ID);
                 if (task != null)
                 {
                     var obj = InstantiateTaskGameObject(task, count);
@@ -267,14 +267,14 @@ public class SlideLootPanelIn : MonoBehaviour
     {
         var taskPrefabObject = (GameObject)Instantiate(Resources.Load("taskPrefab"));
 
-        var sortOfTask = taskPrefabObject.GetComponent<TaskControl>();
-        sortOfTask.SetParent(lootPanel);
-        sortOfTask.SetTask(task);
-        sortOfTask.SetPositionIndex(count);
+        var taskControl = taskPrefabObject.GetComponent<TaskControl>();
+        taskControl.SetParent(lootPanel);
+        taskControl.SetTask(task);
+        taskControl.SetPositionIndex(count);
         // Every row gets the same anchored position here; StartSlideIn places each row afterwards
         // by world position.
-        sortOfTask.GetComponent<RectTransform>().anchoredPosition = GetAnchoredPosition();
-        sortOfTask.UpdateOriginalPosition();
+        taskControl.GetComponent<RectTransform>().anchoredPosition = GetAnchoredPosition();
+        taskControl.UpdateOriginalPosition();
         return taskPrefabObject;
     }
 
