@@ -33,7 +33,7 @@ public class AvatarRepository : MonoBehaviour
 		avatar.Spirit_Currentlevel_XP = 0;
 		// The overall level starts at 1 while trait levels start at 0; addExp relies on this
 		// offset.
-		avatar.XP_Currentlevel = 0 + 1;
+		avatar.XP_Currentlevel = 1;
 		avatar.XP_Currentlevel_XP = 0;
 
 		return database.InsertNewAvatar (avatar);

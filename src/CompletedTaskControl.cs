@@ -29,7 +29,7 @@ public class CompletedTaskControl : CompletedPositionControl, IGlobalTouchListen
 
         // Vertical scrolling stays on only while the row is idle or scrolling, so pressing or
         // deleting a row holds the list still.
-        if( state.IsName("Idle") || animator.GetCurrentAnimatorStateInfo(0).IsName("Scrolling")){
+        if( state.IsName("Idle") || state.IsName("Scrolling")){
     		transform.parent.parent.GetComponent<ScrollRect>().vertical = true;
     	} else {
     		transform.parent.parent.GetComponent<ScrollRect>().vertical = false;

@@ -22,9 +22,9 @@ public class DueDateBarControl : PositionControl {
 	{
 		string descriptionString = dueDate.GetShortDateForLocale ();
 		
-		transform.Find ("description/todayDescription").transform.renderer.enabled = false;
+		transform.Find ("description/todayDescription").renderer.enabled = false;
 		// The today marker is hidden by default and shown only for today's date.
-		transform.Find ("description/todayDescription").transform.renderer.sortingOrder = 4;
+		transform.Find ("description/todayDescription").renderer.sortingOrder = 4;
 		
 		// MinValue marks an overdue task. Dates within a year of MaxValue mean no due date.
 		if (dueDate == DateTime.MinValue) {
@@ -32,7 +32,7 @@ public class DueDateBarControl : PositionControl {
 		} else if (dueDate >= DateTime.MaxValue.AddYears(-1)) {
 			descriptionString = "Due Some Day...";
 		}else if (DateTime.Compare (dueDate, System.DateTime.Today) == 0) {
-			transform.Find ("description/todayDescription").transform.renderer.enabled = true;
+			transform.Find ("description/todayDescription").renderer.enabled = true;
 		}
 
 

@@ -26,7 +26,7 @@ public class EpicnessPicker : MonoBehaviour {
 
 	private static void Resize(Transform picker, float scaled)
 	{
-		picker.transform.localScale = new Vector3(0.5f + scaled, 0.5f + scaled, 1.0f);
+		picker.localScale = new Vector3(0.5f + scaled, 0.5f + scaled, 1.0f);
 	}
 
 	private void SetEpicness(int epicness)

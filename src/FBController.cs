@@ -58,8 +58,7 @@ public class FBController {
 		}
 
 		if ( FB.IsLoggedIn ){
-			var shareCaption = caption;
-			FB.Feed(string.Empty, link, name, shareCaption, string.Empty, "http://www.game-studio.example/epicwin/logo_footer.gif");
+			FB.Feed(string.Empty, link, name, caption, string.Empty, "http://www.game-studio.example/epicwin/logo_footer.gif");
 		}
 	}
 	

@@ -6,7 +6,7 @@ public class LevelUpAnimation : MonoBehaviour {
 
 	private void OnTouchUp()
 	{
-		transform.gameObject.transform.parent.GetComponent<Animator> ().SetBool ("Move", false);
+		transform.parent.GetComponent<Animator> ().SetBool ("Move", false);
 		gameObject.SetActive (false);
 		// A pending loot animation is shown before leaving, otherwise the game goes to
 		// ProfileScene.

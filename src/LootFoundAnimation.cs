@@ -4,7 +4,7 @@ public class LootFoundAnimation : MonoBehaviour {
 
 	private void OnTouchUp()
 	{
-		transform.gameObject.transform.parent.GetComponent<Animator> ().SetBool ("Move", false);
+		transform.parent.GetComponent<Animator> ().SetBool ("Move", false);
 		// Skips reloading when already in Progress.
 		if (Application.loadedLevelName != "Progress") {
 			Application.LoadLevel("Progress");

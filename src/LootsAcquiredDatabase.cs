@@ -35,7 +35,7 @@ public class LootsAcquiredDatabase :SQLite.SQLiteConnection
 		
 		private bool isInitialised(){
 			var query = Table<LootAcquired>().Select(l => l);
-			return query.Count() > 0 ? true : false;
+			return query.Count() > 0;
 		}
 		
 		private void initialise(){

@@ -91,7 +91,7 @@ public class LootsDatabase :SQLite.SQLiteConnection
 				Table<Loot>().OrderBy(l => l.Miles).Where(
 					loot => loot.Acquired == false
 					).Where(
-					loot => loot.Miles > (float)0.0
+					loot => loot.Miles > 0f
 					);
 
 			return query.First();

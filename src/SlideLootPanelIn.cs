@@ -100,7 +100,7 @@ public class SlideLootPanelIn : MonoBehaviour
         // Height follows the stored aspect ratio; for example a width of 10 with ratios 9:16 gives
         // about 17.8.
         var screenHalfUnityHeight = (screenHalfUnityWidth * screenHeight) / screenWidth;
-        var border = 0.2f * (float)screenHalfUnityHeight;
+        var border = 0.2f * screenHalfUnityHeight;
 
         var rectTransform = (RectTransform)GameObject.Find("Panel").GetComponent(typeof(RectTransform));
         var rectTransformPosition = rectTransform.localPosition;
