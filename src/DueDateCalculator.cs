@@ -181,11 +181,11 @@ internal class DueDateCalculator
             // n is capped at 4 for the match. With n 5 the 4th weekday is found first and moved a
             // week on if that date stays in the month. Example: 4th Monday the 22nd gives the
             // 29th. As in the other rules, only dates after today qualify.
-            int x = Math.Min(4, n);
+            int x = Math.Min((int)WeekOfMonth.Fourth, n);
             
             if (isNthDayOfMonth(date, dow, x))
             {
-                if (n == 5)
+                if (n == (int)WeekOfMonth.Last)
                 {
                     if (date.AddDays(7).Month == date.Month && date.AddDays(7) > DateTime.Today)
                     {
